@@ -1,4 +1,3 @@
-using LibNet;
 using UnityEngine;
 /// <summary>
 /// Lazily created singleton; Inst() makes the instance on first use.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Lazily created singleton; the constructor is private, so Inst() is the only way to get an

@@ -381,15 +381,14 @@ public abstract class GameScene : MonoBehaviour
 
     private void SetLoginDays()
     {
-        // The continuous count grows only when today is exactly the day after the last login. A
-        // second launch on the same day also resets it to 1, because today then equals the stored
-        // date, not the day after. For example, with a last login on the 4th, a launch on the 5th
-        // raises it, while a launch on the 4th or the 7th sets it to 1.
+        // The continuous count grows only when today is exactly the day after the last login, and
+        // a second launch on the same day leaves it as it is. For example, with a last login on the
+        // 4th, a launch on the 5th raises it, one on the 4th keeps it, and one on the 7th sets it to 1.
         if (DateTime.Today == playerSetting.lastLoginTime.Date.AddDays(1))
         {
             playerSetting.iContinuousLogin += 1;
         }
-        else
+        else if (DateTime.Today != playerSetting.lastLoginTime.Date)
         {
             playerSetting.iContinuousLogin = 1;
         }
@@ -1380,14 +1379,13 @@ public class CGameResultUI : MonoBehaviour
     protected virtual void Close()
     {
         m_rootObj.SetActive(false);
+        // The result is passed on before it is reset.
+        GameScene.NotifyGameResultToAPP(m_gameResult);
         m_gameResult = 0;
         m_cdTimer.StopTimer();
         // enabled is set to false so Update stops. Otherwise Close would repeat every frame once
         // the countdown reached 0.
         enabled = false;
-
-        // m_gameResult has already been reset to 0 above, so 0 is always what is passed here.
-        GameScene.NotifyGameResultToAPP(m_gameResult);
     }
 
     void Update()

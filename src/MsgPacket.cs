@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 
 
 public class MsgPacket
@@ -36,71 +37,117 @@ public class MsgPacket
 		this._cmd = (ushort)cmd;
 	}
 
+	/// <summary>
+	/// The header holds the size, then _cmd, then a reserved 0.
+	/// </summary>
 	public byte[] getBytes(){
-		return null;
+		byte[] size = BitConverter.GetBytes((ushort)data.Count);
+		Reverse(size);
+		byte[] cmd = BitConverter.GetBytes(_cmd);
+		Reverse(cmd);
+		data[0] = size[0];
+		data[1] = size[1];
+		data[2] = cmd[0];
+		data[3] = cmd[1];
+		return data.ToArray();
 	}
 		
 	public void UpdateData(byte[] b, int index, int len)
 	{
+		data.Clear();
+		CopyByte(b, index, len);
+		read_offset = 2;
+		_cmd = ReadUShort();
+		Reset();
 	}
 
 	public int GetSize()
 	{
-		return 0;
+		return data.Count;
 	}
 	
 	public void CopyByte(byte[] b, int index, int len)
 	{
-
+		data.AddRange(new ArraySegment<byte>(b, index, len));
 	}
 
 	private void AddByte(byte[] b)
 	{
-		
+		data.AddRange(b);
 	}
 
 	public void WriteUByte (byte val)
 	{
+		data.Add(val);
 	}
 
 	public void WriteByte(sbyte val)
 	{
+		data.Add((byte)val);
 	}
 
 	public void WriteBool(bool able)
 	{
+		WriteUByte(able ? (byte)1 : (byte)0);
 	}
 
 	public void WriteShort(Int16 val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	public void WriteUshort(ushort val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	public void WriteInt(Int32 val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	public void WriteUint(uint val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	public void WriteUlong(ulong val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	public void WriteFloat(float val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
 	private void WriteDouble(double val)
 	{
+		WriteReversed(BitConverter.GetBytes(val));
 	}
 
+	/// <summary>
+	/// A ushort byte count, then the UTF-8 bytes.
+	/// </summary>
 	public void WriteString(string val)
 	{
+		byte[] b = Encoding.UTF8.GetBytes(val);
+		WriteUshort((ushort)b.Length);
+		AddByte(b);
+	}
+
+	private void WriteReversed(byte[] b)
+	{
+		Reverse(b);
+		AddByte(b);
+	}
+
+	private byte[] ReadReversed(int len)
+	{
+		byte[] b = data.GetRange(read_offset, len).ToArray();
+		read_offset += len;
+		Reverse(b);
+		return b;
 	}
 
 	public bool ReadBool() {
@@ -112,43 +159,46 @@ public class MsgPacket
 	}
 
 	public byte ReadUByte(){
-		return 0;
+		return data[read_offset++];
 	}
 
 	public sbyte ReadByte(){
-		return 0;
+		return (sbyte)data[read_offset++];
 	}
 
 	public Int16 ReadShort(){
-		return 0;
+		return BitConverter.ToInt16(ReadReversed(2), 0);
 	}
 
 	public ushort ReadUShort(){
-		return 0;
+		return BitConverter.ToUInt16(ReadReversed(2), 0);
 	}
 
 	public Int32 ReadInt(){
-		return 0;
+		return BitConverter.ToInt32(ReadReversed(4), 0);
 	}
 
 	public uint ReadUInt(){
-		return 0;
+		return BitConverter.ToUInt32(ReadReversed(4), 0);
 	}
 
 	public ulong ReadULong(){
-		return 0;
+		return BitConverter.ToUInt64(ReadReversed(8), 0);
 	}
 	
 	public float ReadFloat(){
-		return 0;
+		return BitConverter.ToSingle(ReadReversed(4), 0);
 	}
 
 	private double ReadDouble(){
-		return 0;
+		return BitConverter.ToDouble(ReadReversed(8), 0);
 	}
 
 	public string ReadString(){
-		return "";
+		int len = ReadUShort();
+		string val = Encoding.UTF8.GetString(data.ToArray(), read_offset, len);
+		read_offset += len;
+		return val;
 	}
 
 	private void Reverse(byte[] b){

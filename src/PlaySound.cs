@@ -537,9 +537,8 @@ public class SoundManger : MonoBehaviour
 			CSoundPlay bb = item as CSoundPlay;
 			if (!PlaySound.IsMusic(bb._soundInfo._soundid))
 			{
-				// This multiplies the new config by the same value, so 0.5 gives 0.25 on running
-				// players, while new players use config times the clip's own _volume.
-				bb._audioSource.volume = _fConfigSoundVolume * volume; 
+				// Same as a new player: config times the clip's own _volume.
+				bb._audioSource.volume = _fConfigSoundVolume * bb._soundInfo._volume; 
 			}		
 		}
 	}
@@ -552,8 +551,7 @@ public class SoundManger : MonoBehaviour
             CSoundPlay bb = item as CSoundPlay;
 			if (PlaySound.IsMusic(bb._soundInfo._soundid))
 			{
-				// As with effects, 0.5 gives 0.25 on running players.
-				bb._audioSource.volume = _fConfigMusicVolume * volume; 
+				bb._audioSource.volume = _fConfigMusicVolume * bb._soundInfo._volume; 
 			}		
 		}
 	}
@@ -929,10 +927,11 @@ public class SoundManger : MonoBehaviour
 	{// 清除不用的对象
 		ArrayList rem = new ArrayList();
 		
-		// The int cast fails on string keys added by LoadSound(string, AudioClip).
-		foreach (int soundid in _soundMusicList.Keys)
+		// Only numbered sounds are cleared; string keys from LoadSound(string, AudioClip) are skipped.
+		foreach (object key in _soundMusicList.Keys)
 		{
-			rem.Add(soundid);
+			if (key is int)
+				rem.Add(key);
 		}
 
 		foreach (var ss in rem)
@@ -1136,8 +1135,27 @@ public class SoundManger : MonoBehaviour
         LoadSound("sound_" + soundid, soundid);
 	}
 
+    /// <summary>
+    /// Gives the waiting info in _soundLoadList its clip and moves it to _soundMusicList; without a
+    /// clip it stays waiting.
+    /// </summary>
     protected void LoadSound(string soundName, int soundid)
     {
+        AudioClip clip = Resources.Load<AudioClip>(soundName);
+        CSoundInfo info = _soundLoadList[soundid] as CSoundInfo;
+        if (clip == null)
+        {
+            Debug.LogWarning("声音加载失败：" + soundName);
+            return;
+        }
+
+        info.InitSound(soundid, clip);
+        _soundLoadList.Remove(soundid);
+        _soundMusicList[soundid] = info;
+        if (info._loadPlay)
+        {
+            PlaySoundNow(info);
+        }
     }
 
     // 子游戏加载声音

@@ -1,0 +1,36 @@
+// Stand-in for the Unity engine: the event system. The host hands pointer events to the handlers.
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : MonoBehaviour
+    {
+    }
+
+    public class StandaloneInputModule : MonoBehaviour
+    {
+        public bool forceModuleActive;
+    }
+
+    public class PointerEventData
+    {
+        public Vector2 position { get; set; }
+
+        public PointerEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+}
