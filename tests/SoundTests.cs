@@ -23,6 +23,7 @@ public class SoundTests
 
     private static TestScene LaunchWithGameSounds()
     {
+        Game.Launch();
         GameObject sound = new GameObject("Sound");
         foreach (string clip in new[] { "sound_g_click", "sound_g_gamebg" })
         {
