@@ -287,14 +287,6 @@ namespace UnityEngine
             return values.ContainsKey(key);
         }
 
-        /// <summary>
-        /// Host-only.
-        /// </summary>
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             object value;
