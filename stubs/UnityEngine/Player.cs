@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static int building;
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         public static void Frame()
         {
