@@ -46,8 +46,8 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
     {
         Vector2 localPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(_image.rectTransform, sp, eventCamera, out localPos);
-        Vector2 vec2 = new Vector2(1 + localPos.x / _image.rectTransform.rect.width,
-            1 + localPos.y / _image.rectTransform.rect.height);
+        Vector2 vec2 = new Vector2((localPos.x - _image.rectTransform.rect.x) / _image.rectTransform.rect.width,
+            (localPos.y - _image.rectTransform.rect.y) / _image.rectTransform.rect.height);
         // Offsetting by the sprite rect samples the sprite's own region when it sits in an atlas.
         Vector2 v = new Vector2(_image.sprite.rect.x + vec2.x * _image.sprite.rect.width,
             _image.sprite.rect.y + vec2.y * _image.sprite.rect.height);

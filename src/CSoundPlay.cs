@@ -8,6 +8,10 @@ public class CSoundPlay
     public AudioSource _audioSource;
     public CSoundInfo _soundInfo;
     public bool _bPlaying;
+    /// <summary>
+    /// PauseMusic暂停了它，恢复前留在播放列表里
+    /// </summary>
+    public bool _bPaused;
     public int _instID;
     public int _nextSoundID;
     /// <summary>
@@ -22,6 +26,7 @@ public class CSoundPlay
     {
         _soundInfo = null;
         _bPlaying = false;
+        _bPaused = false;
         _instID = 0;
         _nextSoundID = 0;
         _fReducePer = 1.5f;

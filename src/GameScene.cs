@@ -785,10 +785,7 @@ public abstract class GameScene : MonoBehaviour
         {
             // Midnight leading into Monday also triggers the weekly update. Only one coroutine is
             // scheduled per call, so the next midnight needs another call.
-            if (zeroClock.DayOfWeek == DayOfWeek.Monday)
-            {
-                bUpdateWeekly = true;
-            }
+            bUpdateWeekly = zeroClock.DayOfWeek == DayOfWeek.Monday;
             StartCoroutine(InvokeZeroClock(zeroClock, (float)waitSeconds));
         }
     }

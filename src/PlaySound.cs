@@ -767,6 +767,7 @@ public class SoundManger : MonoBehaviour
 		
 		player._soundInfo = sInfo;
 		player._bPlaying = true;
+		player._bPaused = false;
 		// Instance ids start at 1 and wrap back to 1 after 2,100,000,000, so 0 is never issued and
 		// can mean "not played".
 		player._instID = _instIDMax++;
@@ -832,6 +833,7 @@ public class SoundManger : MonoBehaviour
 
         player._soundInfo = sInfo;
         player._bPlaying = true;
+        player._bPaused = false;
         player._instID = _instIDMax++;
         player._nextSoundID = 0;
 
@@ -855,8 +857,9 @@ public class SoundManger : MonoBehaviour
 		foreach ( var ob in _soundPlayerPlaying )
 		{
 			CSoundPlay player = ob as CSoundPlay;
-			// A paused source also reports isPlaying as false, so it is collected here as well.
-			if (player._audioSource != null && player._audioSource.isPlaying == false)
+			// A paused source also reports isPlaying as false; one that PauseMusic paused stays
+			// until it is resumed.
+			if (player._audioSource != null && player._audioSource.isPlaying == false && !player._bPaused)
 			{
 				_soundPlayOver.Add(player);
 			}
@@ -1105,6 +1108,7 @@ public class SoundManger : MonoBehaviour
                     bb._audioSource.Pause();
                 else
                     bb._audioSource.UnPause();
+                bb._bPaused = bPause;
                 return;
             }
         }
@@ -1234,7 +1238,7 @@ public class SoundManger : MonoBehaviour
             {
                 if (over == null)
                     over = new ArrayList();
-                over.Add(sound._soundid);
+                over.Add(sound);
 
                 PlaySound_volume(sound._soundid, sound._volume);
             }
@@ -1244,16 +1248,7 @@ public class SoundManger : MonoBehaviour
         {
             foreach (var item in over)
             {
-                int id = (int)item;
-                foreach (var ob in _soundDeltaList)
-                {
-                    CDeltaPlaySound sound = ob as CDeltaPlaySound;
-                    if (sound._soundid != id)
-                        continue;
-                    // Only the first entry with a matching id is removed for each due id.
-                    _soundDeltaList.Remove(sound);
-                    break;
-                }
+                _soundDeltaList.Remove(item);
             }
 
             if (_soundDeltaList.Count <= 0)

@@ -123,8 +123,8 @@ public class ControlTests
         image.rectTransform.sizeDelta = new Vector2(100, 100);
         AlphaButtonClickMask mask = go.AddComponent<AlphaButtonClickMask>();
         Player.Frame();
-        Assert.False(mask.IsRaycastLocationValid(new Vector2(-90, -50), null));
-        Assert.True(mask.IsRaycastLocationValid(new Vector2(-10, -50), null));
+        Assert.False(mask.IsRaycastLocationValid(new Vector2(-25, 0), null));
+        Assert.True(mask.IsRaycastLocationValid(new Vector2(25, 0), null));
 
         GameObject blank = new GameObject("blank");
         blank.AddComponent<Image>().sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));

@@ -91,16 +91,20 @@ public class SoundTests
     }
 
     [Fact]
-    public void DelayedSoundPlaysOnTheFirstFrameAfterItsTime()
+    public void DelayedSoundsPlayOnTheFirstFrameAfterTheirTime()
     {
         SoundManger manager = NewSoundManger();
         manager.PeloadSound(103);
+        PlaySound.Play_delta(PlaySound.SoundType.Ui_Button_one, 400);
         PlaySound.Play_delta(PlaySound.SoundType.Ui_Button_one, 100);
         Player.Frame();
         Assert.Empty(Playing(manager, "sound_103"));
         Thread.Sleep(120);
         Player.Frame();
         Assert.Single(Playing(manager, "sound_103"));
+        Thread.Sleep(300);
+        Player.Frame();
+        Assert.Equal(2, Playing(manager, "sound_103").Length);
     }
 
     [Fact]
@@ -143,6 +147,9 @@ public class SoundTests
 
         manager.PauseMusic(true);
         Assert.False(gameMusic.isPlaying);
+        Game.Frames(3);
+        manager.PauseMusic(false);
+        Assert.Same(gameMusic, Playing(manager, "sound_g_gamebg").Single());
         Object.DestroyImmediate(scene.gameObject);
     }
 
