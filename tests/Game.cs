@@ -22,13 +22,13 @@ static class Game
         {
             return;
         }
-        launched = true;
         SceneManager.LoadScene("launch");
         GameObject gameScene = new GameObject("GameScene");
         gameScene.tag = "GameScene";
         gameScene.AddComponent<ApplicationManager>().isLogError = true;
         gameScene.AddComponent<Script125>();
         Frames(10);
+        launched = true;
     }
 
     public static void Frames(int count)

@@ -131,8 +131,9 @@ public class GameSceneTests : IDisposable
         PlayerPrefs.SetString("LAST_LOGOUT_TIME", DateTime.Now.AddDays(-7).Ticks.ToString());
         Assert.True(scene.WeeklyUpdate());
 
-        TimeSpan left = DateTime.Today.AddDays(1) - DateTime.Now;
-        Assert.Contains(Game.Logs(scene.ZeroClockSpan), l => l.StartsWith("距离零点更新还有" + left.Hours + "小时" + left.Minutes + "分钟"));
+        string log = Game.Logs(scene.ZeroClockSpan).Single(l => l.StartsWith("距离零点更新还有"));
+        double seconds = double.Parse(log.Substring(log.IndexOf("共计") + 2).TrimEnd('秒'));
+        Assert.InRange((DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds, seconds - 1, seconds);
     }
 
     [Fact]
@@ -177,16 +178,16 @@ public class GameSceneTests : IDisposable
 
         Stopwatch watch = Stopwatch.StartNew();
         scene.NotifyGameResult(true, 1);
-        Assert.True(resultUI.m_rootObj.activeSelf);
+        Assert.True(resultUI.m_rootObj.activeInHierarchy);
         Assert.Equal("common_9", resultUI.leftHeadFrame.sprite.name);
         Assert.Equal("common_10", resultUI.rightHeadFrame.sprite.name);
         Assert.Equal(2, scene.GetRoomState());
-        while (resultUI.m_rootObj.activeSelf && watch.ElapsedMilliseconds < 3000)
+        while (resultUI.m_rootObj.activeInHierarchy && watch.ElapsedMilliseconds < 3000)
         {
             Player.Frame();
             Thread.Sleep(10);
         }
-        Assert.False(resultUI.m_rootObj.activeSelf);
+        Assert.False(resultUI.m_rootObj.activeInHierarchy);
         Assert.InRange(watch.ElapsedMilliseconds, 1000, 2000);
     }
 
@@ -248,7 +249,7 @@ public class GameSceneTests : IDisposable
         Debug.LogError("brake failure");
         Transform panel = UIManager.UILayerManager.UICameraList[0].m_PopUpLayerParent.Find("PanelDebug");
         Text text = panel.Find<Text>("Scroll View/Viewport/debugText");
-        Assert.True(panel.gameObject.activeSelf);
+        Assert.True(panel.gameObject.activeInHierarchy);
         Assert.EndsWith("<color=red>brake failure\n</color>", text.text);
         Debug.Log("engine on");
         Assert.EndsWith("engine on\n", text.text);

@@ -58,7 +58,7 @@ public class LaunchTests
         Assert.Equal(1, dropped);
         PanelLoading panel = Object.FindObjectOfType<PanelLoading>();
         List<string> rates = new List<string>();
-        while (panel)
+        for (int frame = 0; panel && frame < 20; frame++)
         {
             rates.Add(panel.GetText("rate").text);
             Player.Frame();

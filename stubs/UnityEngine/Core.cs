@@ -40,11 +40,6 @@ namespace UnityEngine
             return new Vector2(v.x, v.y);
         }
 
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0);
-        }
-
         public static float Distance(Vector2 a, Vector2 b)
         {
             return (a - b).magnitude;
@@ -270,9 +265,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 
     /// <summary>

@@ -12,8 +12,14 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
+        /// <summary>
+        /// The setter is host-only.
+        /// </summary>
         public Vector2 position { get; set; }
 
+        /// <summary>
+        /// Host-only.
+        /// </summary>
         public PointerEventData(EventSystem eventSystem)
         {
         }
