@@ -99,6 +99,11 @@ public class ApplicationManager : MonoBehaviour
                 debugPanel.gameObject.SetActive(false);
             }
         }
+        // Without the prefab there is no panel to write to.
+        if (debugPanel == null)
+        {
+            return;
+        }
 
         if (type == LogType.Error || type == LogType.Exception)
         {

@@ -278,14 +278,16 @@ public abstract class GameScene : MonoBehaviour
         if (PlayerPrefs.HasKey(PLAYER_SETTING_KEY))
         {
             string jsonStr = PlayerPrefs.GetString(PLAYER_SETTING_KEY);
-            string[] splitStr = jsonStr.Split(new char[] { '#' });
+            // The time follows the last '#', since the nickname in the JSON may hold '#' itself.
+            int cut = jsonStr.LastIndexOf('#');
+            string[] splitStr = cut < 0 ? new string[] { jsonStr } : new string[] { jsonStr.Substring(0, cut), jsonStr.Substring(cut + 1) };
             // A stored record replaces the fresh default object, so any field absent from the JSON
             // takes the class initializer value. A record without a '#' part keeps lastLoginTime
             // at DateTime.MinValue, which later counts as a new day.
             playerSetting = JsonUtility.FromJson<CPlayerSetting>(splitStr[0]);
             if (splitStr.Length > 1)
             {
-                playerSetting.lastLoginTime = Convert.ToDateTime(splitStr[1]);
+                playerSetting.lastLoginTime = Convert.ToDateTime(splitStr[1], CultureInfo.InvariantCulture);
             }
         }
     }
@@ -297,9 +299,9 @@ public abstract class GameScene : MonoBehaviour
         }
 
         // The last-login time is appended after a '#' because JsonUtility does not serialize
-        // DateTime fields; GetPlayerSetting splits on the first '#' and parses the tail back with
-        // Convert.ToDateTime, so the written and read formats must stay matched.
-        string jsonStr = JsonUtility.ToJson(playerSetting) + '#' + playerSetting.lastLoginTime;
+        // DateTime fields; GetPlayerSetting splits on the last '#' and parses the tail back with
+        // Convert.ToDateTime, both in the invariant culture so a change of device locale reads it the same.
+        string jsonStr = JsonUtility.ToJson(playerSetting) + '#' + playerSetting.lastLoginTime.ToString(CultureInfo.InvariantCulture);
         PlayerPrefs.SetString(PLAYER_SETTING_KEY, jsonStr);
     }
     protected virtual void InitPlayerSetting(CPlayerSetting setting)
@@ -465,17 +467,17 @@ public abstract class GameScene : MonoBehaviour
         public string lastSignInStr;
         /// <summary>
         /// The time is kept as a string because JsonUtility cannot serialize DateTime; the property
-        /// converts with the current culture in both directions.
+        /// converts with the invariant culture in both directions, so a change of device locale reads it the same.
         /// </summary>
         public DateTime LastSignInTime
         {
             get
             {
-                return Convert.ToDateTime(lastSignInStr);
+                return Convert.ToDateTime(lastSignInStr, CultureInfo.InvariantCulture);
             }
             set
             {
-                this.lastSignInStr = value.ToString();
+                this.lastSignInStr = value.ToString(CultureInfo.InvariantCulture);
             }
         }
         public List<CSignInAward> awardList;
@@ -486,7 +488,7 @@ public abstract class GameScene : MonoBehaviour
             DateTime dateTime = DateTime.MinValue;
             // MinValue makes the first GetSignIn treat the player as never signed, so a list is
             // built and signing is allowed on the first day.
-            lastSignInStr = dateTime.ToString();
+            lastSignInStr = dateTime.ToString(CultureInfo.InvariantCulture);
         }
     }
     private CSignInInfo playerSignIn = null;
@@ -765,10 +767,9 @@ public abstract class GameScene : MonoBehaviour
 
     private int GetWeekOfYear(DateTime dateTime)
     {
-        CultureInfo ci = CultureInfo.CurrentCulture;
-        // Only the week numbers are compared, so the last week of one year and week 1 of the next
-        // differ even when they are the same week.
-        return ci.Calendar.GetWeekOfYear(dateTime, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+        // Weeks are counted from 1 January of year 1, a Monday, so a week that spans New Year keeps
+        // one number and the same week of another year gets another.
+        return (int)(dateTime.Date.Ticks / TimeSpan.TicksPerDay / 7);
     }
     #endregion
 

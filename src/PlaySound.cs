@@ -21,7 +21,7 @@ public class PlaySound
 		Music_fight						= 10,		// 战斗音乐
 		Music_All						= 11,
 		/// <summary>
-		/// IsMusic treats every id below 99 as music, so Music_end itself is not music.
+		/// IsMusic treats every id from 1 to 98 as music, so Music_end itself is not music.
 		/// </summary>
 		Music_end						= 99,
 		/// <summary>
@@ -165,8 +165,8 @@ public class PlaySound
     //----------------------------------------------------
     static public bool IsMusic(int soundid)
     {
-        // Example: 1 and 10 are music; 100 and 1000 are not.
-        return soundid < (int)SoundType.Music_end;
+        // Example: 1 and 10 are music; 0 (no id, as game sounds loaded by name keep), 100 and 1000 are not.
+        return soundid > (int)SoundType.Sound_empty && soundid < (int)SoundType.Music_end;
     }
 
     static public bool IsGameMusic(string soundName)
@@ -956,6 +956,8 @@ public class SoundManger : MonoBehaviour
     // 清空游戏里面的，再加载
     public void ClearGameSound()
     {
+        // The old players' sources go too, so none is left playing outside the new lists.
+        DestroyChildren();
         _soundMusicList = new Hashtable();
         _soundPlayerEmptys = new ArrayList();
         _soundPlayerPlaying = new ArrayList();

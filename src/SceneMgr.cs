@@ -101,15 +101,16 @@ public class SceneMgr : MonoBehaviour
 
     void OnNextSceneLoaded()
     {
-        // State is reset before the callback runs, so the callback can start another load.
+        // State is reset and this load's panel closed before the callback runs, so the callback can
+        // start another load.
         m_bLoading = false;
         m_strCurSceneName = m_strNextSceneName;
         m_strNextSceneName = null;
-        m_onSceneLoaded?.Invoke();
         if (panelLoading)
         {
             UIManager.CloseUIWindow(panelLoading);
         }
+        m_onSceneLoaded?.Invoke();
     }
 
     private PanelLoading panelLoading;

@@ -47,15 +47,16 @@ public class GameSceneTests : IDisposable
         TestScene scene = TestScene.Launch();
         Assert.True(scene.SetMute(true));
         Assert.True(SoundManger.Inst().GetMute());
-        Assert.True(scene.SetVibrate(false) && scene.SetName("Learner") && scene.SetRoleIconIndex(2));
+        Assert.True(scene.SetVibrate(false) && scene.SetName("Learner#1") && scene.SetRoleIconIndex(2));
         Assert.False(scene.GetVibrateState());
-        Assert.Contains("\"sName\":\"Learner\",\"iRoleIconIndex\":2", PlayerPrefs.GetString("PS"));
+        Assert.Contains("\"sName\":\"Learner#1\",\"iRoleIconIndex\":2", PlayerPrefs.GetString("PS"));
 
         TestScene reloaded = TestScene.Launch();
         Assert.True(SoundManger.Inst().GetMute());
         Assert.True(reloaded.GetMute());
         reloaded.SetMute(false);
         reloaded.SetVibrate(true);
+        Assert.Contains("\"sName\":\"Learner#1\"", PlayerPrefs.GetString("PS"));
     }
 
     [Fact]

@@ -132,9 +132,13 @@ public class SoundTests
         SoundManger manager = SoundManger.Inst();
         Assert.Null(GameObject.Find("Sound"));
         Assert.NotEqual(0, PlaySound.Play(1, "click"));
-        Assert.False(Playing(manager, "sound_g_click").Single().loop);
+        AudioSource click = Playing(manager, "sound_g_click").Single();
+        Assert.False(click.loop);
 
+        manager.SetMusicVolume(0.5f);
         PlaySound.Play_BKMusic();
+        Player.Frame();
+        Assert.Equal(1f, click.volume);
         AudioSource numbered = manager.GetPlayingMusic()._audioSource;
         PlaySound.Play(1, "gamebg", true);
         AudioSource gameMusic = Playing(manager, "sound_g_gamebg").Single();
@@ -167,6 +171,9 @@ public class SoundTests
         Assert.NotEqual(0, manager.PlayTheSound(1));
         Assert.NotEqual(0, manager.PlayTheSound(103));
         Assert.NotEqual(0, PlaySound.Play(1, "click"));
+
+        manager.ClearGameSound();
+        Assert.DoesNotContain(manager.GetComponentsInChildren<AudioSource>(), s => s.isPlaying);
         Object.DestroyImmediate(scene.gameObject);
     }
 }
